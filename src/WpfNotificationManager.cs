@@ -12,6 +12,7 @@ partial class WpfNotificationManager : IWpfNotificationManager
 
         _numberOfSMProvider = 0;
         _numberOfIMProvider = 0;
+        _singlefiletempfolder = System.IO.Path.GetTempPath();
 
         IntPtr pispIntPtr = new IntPtr(pisp);
         SetProviders(pispIntPtr, (int)pNum);
