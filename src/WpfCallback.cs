@@ -44,7 +44,7 @@ class WpfCallback : IWpfCallback
     {
         if(null == previewData)
         {
-            NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_GETPREVIEWHANDLER, (int)0);
+            NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_GETPREVIEWHANDLER, 0);
             return;
         }
 
@@ -62,7 +62,7 @@ class WpfCallback : IWpfCallback
 
     unsafe public void OnPreparePreviewFullData()
     {
-        NativeMethods.SendMessage(parent_, WM_COMMAND, (ushort)UWM_REQUEST_PREVIEW_FULLDATA, 0);
+        NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_REQUEST_PREVIEW_FULLDATA, 0);
     }
 
     /// <summary>
@@ -86,12 +86,12 @@ class WpfCallback : IWpfCallback
 
     unsafe public void OnIgnorePreviewChanges()
     {
-        NativeMethods.SendMessage(parent_, WM_COMMAND, (ushort)UWM_IGNORE_PREVIEW_CHANGES, 0);
+        NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_IGNORE_PREVIEW_CHANGES, 0);
     }
 
     unsafe public void OnActionPaneOpen()
     {
-        NativeMethods.SendMessage(parent_, WM_COMMAND, (ushort)UWM_SETUP_OPTION_PANE, 0);
+        NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_SETUP_OPTION_PANE, 0);
     }
 
     unsafe public void OnActionButtonClick(ActionPaneButtonID id)
