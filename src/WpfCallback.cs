@@ -50,14 +50,14 @@ class WpfCallback : IWpfCallback
 
         // The struct is copied to unmanaged memory because SendMessage only passes a pointer-sized
         // value; a null preview sends 0 instead.
-        IntPtr ptrMIL = Marshal.AllocHGlobal(Marshal.SizeOf(previewData));
-        Marshal.StructureToPtr(previewData, ptrMIL, false);
-        NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_GETPREVIEWHANDLER, ptrMIL.ToInt64());
+        IntPtr ptrPreviewData = Marshal.AllocHGlobal(Marshal.SizeOf(previewData));
+        Marshal.StructureToPtr(previewData, ptrPreviewData, false);
+        NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_GETPREVIEWHANDLER, ptrPreviewData.ToInt64());
 
         // SendMessage returns only after the host has handled the message, so the buffer can be
         // destroyed and freed right after it.
-        Marshal.DestroyStructure(ptrMIL, previewData.GetType());
-        Marshal.FreeHGlobal(ptrMIL);
+        Marshal.DestroyStructure(ptrPreviewData, previewData.GetType());
+        Marshal.FreeHGlobal(ptrPreviewData);
     }
 
     unsafe public void OnPreparePreviewFullData()
@@ -73,14 +73,14 @@ class WpfCallback : IWpfCallback
     {
         if(null != saveData)
         {
-            IntPtr ptrMIL = Marshal.AllocHGlobal(Marshal.SizeOf(saveData));
-            Marshal.StructureToPtr(saveData, ptrMIL, false);
-            NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_SAVE_PREVIEW_CHANGES, ptrMIL.ToInt64());
+            IntPtr ptrSaveData = Marshal.AllocHGlobal(Marshal.SizeOf(saveData));
+            Marshal.StructureToPtr(saveData, ptrSaveData, false);
+            NativeMethods.SendMessage(parent_, WM_COMMAND, UWM_SAVE_PREVIEW_CHANGES, ptrSaveData.ToInt64());
 
             // Frees any unmanaged memory owned by marshaled fields before the block itself is
             // released.
-            Marshal.DestroyStructure(ptrMIL, saveData.GetType());
-            Marshal.FreeHGlobal(ptrMIL);
+            Marshal.DestroyStructure(ptrSaveData, saveData.GetType());
+            Marshal.FreeHGlobal(ptrSaveData);
         }
     }
 
