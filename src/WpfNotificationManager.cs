@@ -21,7 +21,7 @@ partial class WpfNotificationManager : IWpfNotificationManager
     [return: MarshalAs(UnmanagedType.U1)]
     public bool IsEnable()
     {
-        return (_numberOfSMProvider > 0 || _numberOfIMProvider > 0) ? true : false;
+        return _numberOfSMProvider > 0 || _numberOfIMProvider > 0;
     }
 
 
@@ -30,7 +30,7 @@ partial class WpfNotificationManager : IWpfNotificationManager
     {
         _catchNotificationType = WzWXF.NotificationProviderType.SM;
 
-        return _numberOfSMProvider > 0 ? true : false;
+        return _numberOfSMProvider > 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -38,7 +38,7 @@ partial class WpfNotificationManager : IWpfNotificationManager
     {
         _catchNotificationType = WzWXF.NotificationProviderType.IM;
 
-        return _numberOfIMProvider > 0 ? true : false;
+        return _numberOfIMProvider > 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -60,9 +60,9 @@ partial class WpfNotificationManager : IWpfNotificationManager
             case WzWXF.NotificationProviderType.SM:
                 // Returns false once the index passes the last provider of the current type; the
                 // index is left past the end.
-                return (++_selectedIndex < _numberOfSMProvider) ? true : false;
+                return ++_selectedIndex < _numberOfSMProvider;
             case WzWXF.NotificationProviderType.IM:
-                return (++_selectedIndex < _numberOfIMProvider) ? true : false;
+                return ++_selectedIndex < _numberOfIMProvider;
         }
 
         // Reached only if no type was chosen through CatchSocialMediaProviders or
