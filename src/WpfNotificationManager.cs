@@ -14,8 +14,7 @@ partial class WpfNotificationManager : IWpfNotificationManager
         _numberOfIMProvider = 0;
         _singlefiletempfolder = System.IO.Path.GetTempPath();
 
-        IntPtr pispIntPtr = new IntPtr(pisp);
-        SetProviders(pispIntPtr, (int)pNum);
+        SetProviders(new IntPtr(pisp), (int)pNum);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
