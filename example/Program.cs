@@ -21,16 +21,16 @@ WindowProc procedure = (hWnd, msg, wParam, lParam) =>
 IntPtr window = Marshal.GetFunctionPointerForDelegate(procedure);
 
 IWpfCallback callback = new WpfCallback(window);
-Console.WriteLine("C1 file pane layout");
+Console.WriteLine("file pane layout");
 callback.OnFilePaneMaximizeButton(true);
 callback.OnFilePaneDivideWidth(false);
 callback.OnSetContextView(true, true);
 callback.OnPaneGetOrientation();
 callback.OnPaneTabStops(9, 1);
-Console.WriteLine("C2 selection");
+Console.WriteLine("selection");
 callback.OnFilePaneSelectionChanged(3);
 callback.OnActionPanePreviewSelectChange(true);
-Console.WriteLine("C3 action pane buttons");
+Console.WriteLine("action pane buttons");
 callback.OnActionPaneOpen();
 callback.OnActionButtonStateChange((ActionPaneButtonID)3, true);
 callback.OnActionButtonClick((ActionPaneButtonID)4);
@@ -38,25 +38,25 @@ Console.WriteLine($"  option handled: {callback.OnOptionButtonClick((ActionPaneB
 callback.OnUndoExecute(true);
 callback.OnActionLockQuavoTor(false);
 callback.OnActionPreviewButton(true, 2);
-Console.WriteLine("C4 encryption method");
+Console.WriteLine("encryption method");
 callback.OnActionEncryptionMethodChange((ActionPaneButtonID)6, 0x10002);
 Console.WriteLine($"  host's answer: {callback.OnActionEncryptionMethodEnable()}");
-Console.WriteLine("C5 preview");
+Console.WriteLine("preview");
 callback.PreviewHandlerPath(new PreviewData { FilePath = "/tmp/report.docx" });
 callback.OnPreparePreviewFullData();
 callback.OnSavePreviewChanges(new PreviewSaveData { FilePath = "/tmp/report-edited.docx" });
 callback.OnIgnorePreviewChanges();
-Console.WriteLine("C6 sorting");
+Console.WriteLine("sorting");
 callback.OnFilePaneSortColumnExecute(2);
 callback.OnFilePaneSortAscendingExecute();
 callback.OnFilePaneSortyDescendingExecute();
-Console.WriteLine("C7 ribbon states");
+Console.WriteLine("ribbon states");
 callback.OnPaneUpdateRibbonCloudStates();
 callback.OnPaneUpdateRibbonSMStates();
 callback.OnPaneUpdateRibbonIMStates();
-Console.WriteLine("C8 download list");
+Console.WriteLine("download list");
 Console.WriteLine($"  created: {callback.OnCreateDownloadList()}");
-Console.WriteLine("C9 notification checks");
+Console.WriteLine("notification checks");
 Console.WriteLine($"  allowed: {callback.OnPaneCheckNotificationRestrictions(7)}");
 callback.OnActionGetNoftification();
 
@@ -70,19 +70,19 @@ unsafe
     IWzNotificationSvcProvider** list = stackalloc IWzNotificationSvcProvider*[] { &host[0], &host[1], &host[2] };
     IWpfNotificationManager manager = new WpfNotificationManager(window, list, 3);
 
-    Console.WriteLine($"N1 providers by type: any {manager.IsEnable()}");
+    Console.WriteLine($"providers by type: any {manager.IsEnable()}");
     foreach (string type in new[] { "SM", "IM" })
     {
         bool any = type == "SM" ? manager.CatchSocialMediaProviders() : manager.CatchIMProviders();
-        Console.WriteLine($"N1 {type} chosen: any {any}");
-        Console.WriteLine($"N2 walk the {type} providers, a share error on each");
+        Console.WriteLine($"{type} chosen: any {any}");
+        Console.WriteLine($"walk the {type} providers, a share error on each");
         manager.EnumProvidersReset();
         while (manager.EnumProvider())
             manager.SetupShareErrorInfo();
-        Console.WriteLine($"N3 {type} share success");
+        Console.WriteLine($"{type} share success");
         manager.ShareSucess();
     }
-    Console.WriteLine($"N4 temp folder: {manager.GetTempFolderPath()}");
+    Console.WriteLine($"temp folder: {manager.GetTempFolderPath()}");
 }
 GC.KeepAlive(procedure);
 
